@@ -3,7 +3,6 @@ using DG.Tweening;
 using EduUtils.Interface;
 using EduUtils.GameUtil;
 using EduUtils.Events;
-using EduUtils.Tools;
 using EduUtils.Sound;
 
 /// <summary>

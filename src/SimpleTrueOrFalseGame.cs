@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using EduUtils.Events;

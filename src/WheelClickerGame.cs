@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using DG.Tweening;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
