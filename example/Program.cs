@@ -107,6 +107,7 @@ public static class Host
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer> ();
 			Collider2D collider = go.GetComponent<Collider2D> ();
 			_2dxFX_Outline outline = go.GetComponent<_2dxFX_Outline> ();
+			_2dxFX_Color tint = go.GetComponent<_2dxFX_Color> ();
 			bool taps = collider != null && collider.enabled;
 			if (!go.activeInHierarchy || Math.Abs (p.x) > 10 || Math.Abs (p.y) > 6 || !taps && (sprite == null || !sprite.enabled))
 				continue;
@@ -114,8 +115,9 @@ public static class Host
 			string path = go.name;
 			for (Transform t = go.transform.parent; t != null; t = t.parent)
 				path = t.name + "/" + path;
-			Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "{0} {1} ({2:0.##}, {3:0.##}){4}{5}{6}", shown.Count, path, p.x, p.y,
-				taps ? " tap" : "", sprite != null && sprite.color.a < 1 ? " faded" : "", outline != null && outline.enabled ? " outlined" : ""));
+			Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "{0} {1} ({2:0.##}, {3:0.##}){4}{5}{6}{7}", shown.Count, path, p.x, p.y,
+				taps ? " tap" : "", sprite != null && sprite.color.a < 1 ? " faded" : "", outline != null && outline.enabled ? " outlined" : "",
+				tint != null && tint.enabled ? " tinted" : ""));
 		}
 	}
 }

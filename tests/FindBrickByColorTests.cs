@@ -19,10 +19,13 @@ public class FindBrickByColorTests : Play
 	{
 		FindBrickByColor game = start<FindBrickByColor> ();
 		relistens ("Sound: Cross on the");
+		Assert.True (game.bricks [2].elements [0].CurrentChild.GetComponent<_2dxFX_Color> ().enabled);
 		for (int crossing = 0; crossing < 3; crossing++) {
 			for (int row = 1; row < 4; row++) {
 				tap (game, row, true);
 				run ("wait 2");
+				if (crossing == 0 && row == 1)
+					Assert.False (game.bricks [2].elements [0].CurrentChild.GetComponent<_2dxFX_Color> ().enabled);
 			}
 			run ("wait 3");
 		}

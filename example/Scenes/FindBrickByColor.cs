@@ -7,7 +7,8 @@ public static partial class Scenes
 {
 	/// <summary>
 	/// Two sets of four rows of three bricks of four colours, the second set parked above the
-	/// screen, and the critter. Row 0 is where the critter starts.
+	/// screen, and the critter. Row 0 is where the critter starts. Each colour sprite has a colour
+	/// effect, off.
 	/// </summary>
 	public static MainGameScript FindBrickByColor ()
 	{
@@ -31,6 +32,8 @@ public static partial class Scenes
 				sets [set] [r] = new MultiDimensionalSpriteArray { elements = new ObjectSequence[3] };
 				for (int b = 0; b < 3; b++) {
 					sets [set] [r].elements [b] = sequence ("Brick" + b, row, b * 3 - 3, 0, colours);
+					foreach (GameObject colour in sets [set] [r].elements [b].children)
+						colour.AddComponent<_2dxFX_Color> ().enabled = false;
 					if (r > 0)
 						sets [set] [r].elements [b].gameObject.AddComponent<BoxCollider2D> ().size = new Vector2 (2.5f, 1.5f);
 				}
