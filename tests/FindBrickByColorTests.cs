@@ -19,13 +19,14 @@ public class FindBrickByColorTests : Play
 	{
 		FindBrickByColor game = start<FindBrickByColor> ();
 		relistens ("Sound: Cross on the");
-		Assert.True (game.bricks [2].elements [0].CurrentChild.GetComponent<_2dxFX_Color> ().enabled);
+		_2dxFX_Color tint = game.bricks [2].elements [0].CurrentChild.GetComponent<_2dxFX_Color> ();
+		Assert.True (tint.enabled);
 		for (int crossing = 0; crossing < 3; crossing++) {
 			for (int row = 1; row < 4; row++) {
 				tap (game, row, true);
 				run ("wait 2");
 				if (crossing == 0 && row == 1)
-					Assert.False (game.bricks [2].elements [0].CurrentChild.GetComponent<_2dxFX_Color> ().enabled);
+					Assert.False (tint.enabled);
 			}
 			run ("wait 3");
 		}
