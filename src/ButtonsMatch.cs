@@ -107,6 +107,8 @@ public class ButtonsMatch : MainGameScript {
         // Screen-full loss: with maxButtons 30, the 31st call ends the game before spawning
         // anything.
         if (buttons.Count >= maxButtons) {
+            isEnd = true;
+            reallyEndTheGame = true;
             DOTween.KillAll(false);
             Debug.Log("End game bad!");
             foreach (ButtonObject item in buttons) {
